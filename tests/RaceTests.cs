@@ -89,6 +89,7 @@ public class RaceTests : Clean
 	[Fact]
 	public void TimerCountsDownAndTheLossFreezesTheGame ()
 	{
+		race.restartBtn.SetActive (false);
 		Engine.Run (5);
 		Assert.Equal ("Time: 60.0", race.Text (race.timer));
 		race.Pass (race.startLine, race.cars [0]);
