@@ -28,14 +28,14 @@ public class Timer : MonoBehaviour
 	{
 		// Uses timeSinceLevelLoad, so paused time is not counted. With timeToWin 60, a start at 5
 		// s and a current time of 20 s, this returns 45. Before StartTimer, startTime is 0.
-		return timeToWin - (((Time.timeSinceLevelLoad) - (startTime)));
+		return timeToWin - (Time.timeSinceLevelLoad - startTime);
 	}
 
 	public void SaveTime ()
 	{
 		// Freezes the displayed time at the moment of finishing.
 		isSaveTime = true;
-		timeLeft = timeToWin - (((Time.timeSinceLevelLoad) - (startTime)));
+		timeLeft = timeToWin - (Time.timeSinceLevelLoad - startTime);
 	}
 
 	public void StartTimer ()
@@ -49,7 +49,7 @@ public class Timer : MonoBehaviour
 		if (!testMode) {
 			if (startTimer) {
 				if (!isSaveTime) {
-					timeLeft = timeToWin - (((Time.timeSinceLevelLoad) - (startTime)));
+					timeLeft = timeToWin - (Time.timeSinceLevelLoad - startTime);
 				}
 				if (timeLeft > 0) {
 					gameObject.GetComponent<Text> ().text = "Time: " + timeLeft.ToString ("0.0");
