@@ -26,14 +26,14 @@ public class SelectLevelController : MonoBehaviour
 	/// </summary>
 	void Start ()
 	{		 
-		int l1Comlpete = 0;
+		int l1Complete = 0;
 		if (PlayerPrefs.HasKey ("Level0Complete")) {
-			l1Comlpete = PlayerPrefs.GetInt ("Level0Complete");
+			l1Complete = PlayerPrefs.GetInt ("Level0Complete");
 		}
 
-		if (l1Comlpete == 0) {
+		if (l1Complete == 0) {
 			level2Locked = true;
-		} else if (l1Comlpete == 1) {
+		} else if (l1Complete == 1) {
 			level2Locked = false;
 		}
 
